@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class HdoUtils
+{
+    public static void HdoDebugOut(string message)
+    {
+        Debug.Log(message);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ZoomInfoManager : MonoBehaviour
+{
+    public bool waitBeforeSetup;
+}
