@@ -68,7 +68,6 @@ SceneManager.sceneLoaded += scene =>
 SceneManager.LoadScene(0);
 Host.Step(0.05f);
 PlayPrescene();
-Host.Step(0.2f);
 PlayLoadScreen();
 PlayLoadScreen();
 PlayPrescene();
