@@ -88,7 +88,6 @@ namespace UnityEngine
 
             public void Resume()
             {
-                done |= !owner.gameObject.activeInHierarchy;
                 if (!done && routine.MoveNext())
                 {
                     frame = Host.frame + 1;
