@@ -355,9 +355,9 @@ public class HintBonusPanelManager : MonoBehaviour
     /// </summary>
     public bool IsAppInstalled(string bundleID)
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+        using AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
         AndroidJavaObject launchIntent = null;
 
         try
@@ -371,6 +371,7 @@ public class HintBonusPanelManager : MonoBehaviour
 
         if (launchIntent == null)
             return false;
+        launchIntent.Dispose();
         return true;
     }
 

@@ -150,9 +150,14 @@ namespace UnityEngine
     }
 
     // The device's Java side: the activity's package manager knows the installed apps alone.
-    public class AndroidJavaObject
+    public class AndroidJavaObject : System.IDisposable
     {
         public static List<string> installedPackages = new List<string>();
+
+        // No Java reference is held here to release.
+        public void Dispose()
+        {
+        }
 
         public T Call<T>(string methodName, params object[] args) where T : AndroidJavaObject, new()
         {
